@@ -230,8 +230,8 @@ namespace cflculator
 
         /// <summary>
         /// Reduces the alternating array to one number in three passes by precedence: ^, then * /
-        /// %, then + -. Each pass scans right to left and writes each result over the left operand,
-        /// shifting the tail two places left.
+        /// %, then + -. The ^ pass scans right to left, the others left to right; each writes the
+        /// result over the left operand, shifting the tail two places left.
         /// </summary>
         private void Calculate(ref object[] mas)
         {
@@ -243,8 +243,8 @@ namespace cflculator
                 sw = count * 2;
                 while (count != 0)
                 {
-                    // Because the scan runs right to left, 2^3^2 is read as 2^(3^2), while a-b-c
-                    // is computed as a-(b-c) and a/b/c as a/(b/c).
+                    // Because this scan runs right to left, 2^3^2 is read as 2^(3^2); the later
+                    // passes run left to right, so a-b-c is (a-b)-c and a/b/c is (a/b)/c.
                     for (int i = mas.Length - 2; i >= 1; i--)
                     {
                         if (mas[i] is char)
@@ -262,14 +262,15 @@ namespace cflculator
                     }
                 }
                 // The shrink is done once per pass, after every shift; the stale tail entries go
-                // unread until then because every operator is consumed in one sweep.
+                // unread until then because a sweep stops once its pass's operators are consumed.
                 if (sw != 0) Array.Resize(ref mas, mas.Length - sw);
 
                 for (int i = 1; i < mas.Length - 1; i++) if (mas[i] is char) if ((char)mas[i] == '*' || (char)mas[i] == '/' || (char)mas[i] == '%') count++;
                 sw = count * 2;
                 while (count != 0)
                 {
-                    for (int i = mas.Length - 2; i >= 1; i--)
+                    // i-- keeps i on the slot into which the next operator has been shifted.
+                    for (int i = 1; count != 0 && i < mas.Length - 1; i++)
                     {
                         if (mas[i] is char)
                         {
@@ -303,7 +304,7 @@ namespace cflculator
                 sw = count * 2;
                 while (count != 0)
                 {
-                    for (int i = mas.Length - 2; i >= 1; i--)
+                    for (int i = 1; count != 0 && i < mas.Length - 1; i++)
                     {
                         if (mas[i] is char)
                         {

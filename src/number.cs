@@ -237,9 +237,8 @@ namespace cflculator
             if (a.negativ == false && b.negativ == true) d = a - b.abs(b);
             if (a.negativ == true && b.negativ == false)
             {
-                d = a.abs(a) - b;
-                // (-a)+b is computed as -(|a|-b).
-                d.negativ = !d.negativ;
+                // (-a)+b is computed as b-|a|, so an equal pair gives a zero without a sign.
+                d = b - a.abs(a);
             }
             d.mes = a.mes;
             return d;
@@ -338,7 +337,7 @@ namespace cflculator
                 d = a.abs(a) + b.abs(b);
                 d.negativ = true;
             }
-            if (a.negativ == false && b.negativ == true) d = a.abs(a) + b;
+            if (a.negativ == false && b.negativ == true) d = a.abs(a) + b.abs(b);
             d.mes = a.mes;
             return d;
         }
