@@ -18,10 +18,11 @@ namespace cflculator
         }
         
         /// <summary>
-        /// Removes the last character of the stored input, which is the button-built text.
+        /// Removes the last character of the box text, so typed input is kept as in Add.
         /// </summary>
         private void Backspase(object sender, RoutedEventArgs e)
         {
+            input = RunInput.Text;
             string forweb = "";
             for (int i = 0; i < input.Length - 1; i++)
                 forweb = forweb + input[i];
