@@ -338,7 +338,15 @@ namespace cflculator
             string virazenie = RunInput.Text;
             object[] mas=ConvertionFromSToObj(virazenie);
             Correction(ref mas);
-            Calculate(ref mas);
+            // Division or modulo by zero has shown its message; the line stays to be mended.
+            try
+            {
+                Calculate(ref mas);
+            }
+            catch (DivideByZeroException)
+            {
+                return;
+            }
             if (((number)mas[0]).Size <= 20)
             {
                 output = ((number)mas[0]).ToString();

@@ -396,9 +396,9 @@ namespace cflculator
                 if (b == constants.zero)
                 {
                     a.mes?.Invoke("Математическая ошибка, деление на ноль.", "Ошибка");
-                    // Division by zero shows the message through the callback and then ends the
-                    // whole process.
-                    Environment.Exit(0);
+                    // Division by zero shows the message through the callback and then throws, so
+                    // the caller can go on.
+                    throw new DivideByZeroException();
                 }
                 number e = new number(false, new int[] { 5 },a.mes);
                 int sw = a.size - b.size;
@@ -452,6 +452,11 @@ namespace cflculator
             }
             else
             {
+                if (b == constants.zero)
+                {
+                    a.mes?.Invoke("Математическая ошибка, деление на ноль.", "Ошибка");
+                    throw new DivideByZeroException();
+                }
                 number e = new number(false, new int[] { 5 }, a.mes);
                 int sw = a.size - b.size;
                 e = e.umn10(e, sw);

@@ -1,3 +1,4 @@
+using System;
 using Xunit;
 
 namespace cflculator.Tests
@@ -62,6 +63,7 @@ namespace cflculator.Tests
             Assert.Equal("1", (N("5") / N("5")).ToString());
             Assert.Equal("12345679", (N("111111111") / N("9")).ToString());
             Assert.Equal("0", (N("3") / N("-5")).ToString());
+            Assert.Throws<DivideByZeroException>(() => N("7") / N("0"));
         }
 
         [Fact]
@@ -71,6 +73,7 @@ namespace cflculator.Tests
             Assert.Equal("1", (N("-7") % N("3")).ToString());
             Assert.Equal("0", (N("12") % N("4")).ToString());
             Assert.Equal("-3", (N("-3") % N("5")).ToString());
+            Assert.Throws<DivideByZeroException>(() => N("7") % N("0"));
         }
 
         [Fact]
