@@ -20,8 +20,10 @@ namespace cflculator
             negativ = zn;
             size = nums.Length;
             // The constructor reverses the caller's array in place, so data holds the least
-            // significant digit at index 0; callers pass digits most significant first.
+            // significant digit at index 0; callers pass digits most significant first. Leading
+            // zeros, as in a typed 05, are left out of size, as the comparisons need.
             Array.Reverse(nums);
+            while (size > 1 && nums[size - 1] == 0) size--;
             data = nums;
             mes = mess;
         }
@@ -158,11 +160,12 @@ namespace cflculator
         }
         /// <summary>
         /// The struct is passed by value, so flipping the sign here leaves the caller's variable
-        /// untouched while the returned copy shares the same digit array.
+        /// untouched while the returned copy shares the same digit array. Zero keeps its plain
+        /// sign, so a typed -0 still equals zero.
         /// </summary>
         public static number operator -(number a)
         {
-            a.negativ = !a.negativ;
+            if (a != constants.zero) a.negativ = !a.negativ;
             return a;
         }
         public static number operator +(number a)

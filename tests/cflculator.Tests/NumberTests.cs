@@ -99,6 +99,8 @@ namespace cflculator.Tests
             Assert.True(N("34") <= N("34"));
             Assert.True(N("34") != N("-34"));
             Assert.True(N("34") != N("43"));
+            Assert.True(N("05") < N("9"));
+            Assert.True(N("-0") == constants.zero);
         }
 
         [Fact]
