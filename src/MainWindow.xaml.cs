@@ -125,9 +125,9 @@ namespace cflculator
         private void Correction(ref object[] mas)
         {
             number sa;
-            // A leading + or - is applied to the first number and then removed; this assumes at
-            // least two items.
-            if(mas[0] is char &&  mas[1] is number)
+            // A leading + or - is applied to the first number and then removed; a lone operator
+            // is left for the error message below.
+            if(mas[0] is char && mas.Length > 1 && mas[1] is number)
             {
                 if ((char)mas[0] == '-' || (char)mas[0] == '+')
                 {
@@ -190,7 +190,8 @@ namespace cflculator
                         }
                         if( i + 1 < mas.Length)
                         {
-                            if (mas[i + 1] is char)
+                            // If the plus was just removed, i is on the operator before it, which stays.
+                            if (mas[i + 1] is char && (char)mas[i] == '+')
                             {
                                 for (int j = i; j < mas.Length - 1; j++) mas[j] = mas[j + 1];
                                 Array.Resize(ref mas, mas.Length - 1);
@@ -336,6 +337,14 @@ namespace cflculator
         private void Calculate(object sender, RoutedEventArgs e)
         {
             string virazenie = RunInput.Text;
+            // An empty line does nothing; a char that is neither a digit nor an operator is shown.
+            if (virazenie.Length == 0) return;
+            foreach (char c in virazenie)
+                if ((c < '0' || c > '9') && "+-*/%^".IndexOf(c) < 0)
+                {
+                    MessageBox.Show("Введённое арифметическое выражение некорректно, в нём стоит: " + c + ".", "Ошибка");
+                    return;
+                }
             object[] mas=ConvertionFromSToObj(virazenie);
             Correction(ref mas);
             // Division or modulo by zero has shown its message; the line stays to be mended.
