@@ -190,7 +190,7 @@ namespace cflculator
                         }
                         if( i + 1 < mas.Length)
                         {
-                            // If the plus was just removed, i is on the operator before it, which stays.
+                            // If the plus was removed above, the operator now at i stays.
                             if (mas[i + 1] is char && (char)mas[i] == '+')
                             {
                                 for (int j = i; j < mas.Length - 1; j++) mas[j] = mas[j + 1];
