@@ -202,27 +202,23 @@ namespace cflculator
                 }
             }
             bool flag = false;
-            string jsiknogb;
 
             if (mas[0] is char)
             {
-                jsiknogb = "Введённое арифметическое выражение некорректно, в начале выражения стоит: " + mas[0].ToString() + ".";
-                MessageBox.Show(jsiknogb, "Ошибка");
+                MessageBox.Show("Введённое арифметическое выражение некорректно, в начале выражения стоит: " + mas[0].ToString() + ".", "Ошибка");
                 flag = true;
             }
             for (int i = 1; i < mas.Length; i++)
             {
                 if (mas[i] is char && mas[i-1] is char)
                 {
-                    jsiknogb = "Введённое арифметическое выражение некорректно, два неупрощаемых знака арифметических операций стоят подряд: " + mas[(i - 1)].ToString()+ "и"+ mas[i].ToString() + ".";
-                    MessageBox.Show(jsiknogb, "Ошибка");
+                    MessageBox.Show("Введённое арифметическое выражение некорректно, два неупрощаемых знака арифметических операций стоят подряд: " + mas[i - 1].ToString()+ "и"+ mas[i].ToString() + ".", "Ошибка");
                     flag = true;
                 }
             }
             if (mas[mas.Length - 1] is char)
             {
-                jsiknogb = "Введённое арифметическое выражение некорректно, в конце выражения стоит: " + mas[mas.Length - 1].ToString() + ".";
-                MessageBox.Show(jsiknogb, "Ошибка");
+                MessageBox.Show("Введённое арифметическое выражение некорректно, в конце выражения стоит: " + mas[mas.Length - 1].ToString() + ".", "Ошибка");
                 flag = true;
             }
             // Any error shown above ends the application rather than returning to the user.
