@@ -54,7 +54,6 @@ namespace cflculator
         /// </summary>
         private object[] ConvertionFromSToObj(string virazenie)
         {
-            object[] mas=new object[10];
             int sw = 0;
             // A leading operator takes one slot; a leading number is counted when an operator or
             // the end of the string closes it. An empty string throws here.
@@ -72,18 +71,16 @@ namespace cflculator
 
             // A trailing digit run was not closed by an operator, so it needs one more slot.
             if (virazenie[virazenie.Length - 1] >= '0' && virazenie[virazenie.Length - 1] <= '9') sw++;
-            mas = new object[sw];
+            object[] mas = new object[sw];
             sw = 0;
-            number sa = new number();
-            int[] lox = new int[1];
+            int[] digits;
             int count = 0;
             if (virazenie[0] >= '0' && virazenie[0] <= '9')
             {
                 while (count< virazenie.Length && virazenie[count] >= '0' && virazenie[count] <= '9') count++;
-                lox = new int[count];
-                for (int i = 0; i < count; i++) lox[i] = virazenie[i] - '0';
-                sa = new number(false, lox, Message);
-                mas[sw] = sa;
+                digits = new int[count];
+                for (int i = 0; i < count; i++) digits[i] = virazenie[i] - '0';
+                mas[sw] = new number(false, digits, Message);
                 sw++;
             }
             else
@@ -104,13 +101,12 @@ namespace cflculator
                 {
                     int count2 = 0;
                     while (count + count2 < virazenie.Length && virazenie[count + count2] >= '0' && virazenie[count + count2] <= '9') count2++;
-                    lox = new int[count2];
+                    digits = new int[count2];
                     for (int i = count; i < count + count2; i++)
                     {
-                        lox[i - count] = virazenie[i] - '0';
+                        digits[i - count] = virazenie[i] - '0';
                     }
-                    sa = new number(false,lox,Message);
-                    mas[sw] = sa;
+                    mas[sw] = new number(false, digits, Message);
                     sw++;
                     count = count + count2;
                 }
@@ -124,7 +120,6 @@ namespace cflculator
         /// </summary>
         private void Correction(ref object[] mas)
         {
-            number sa;
             // A leading + or - is applied to the first number and then removed; a lone operator
             // is left for the error message below.
             if(mas[0] is char && mas.Length > 1 && mas[1] is number)
@@ -165,9 +160,7 @@ namespace cflculator
                                 {
                                     if(mas[i+1] is number)
                                     {
-                                        sa = (number)mas[i+1];
-                                        sa = -sa;
-                                        mas[i] = sa;
+                                        mas[i] = -(number)mas[i + 1];
                                         for (int j = i + 1; j<mas.Length-1; j++) mas[j] = mas[j + 1];
                                         Array.Resize(ref mas, mas.Length - 1);
                                         i--;
