@@ -23,10 +23,10 @@ namespace cflculator
         private void Backspase(object sender, RoutedEventArgs e)
         {
             input = RunInput.Text;
-            string forweb = "";
+            string forinput = "";
             for (int i = 0; i < input.Length - 1; i++)
-                forweb = forweb + input[i];
-            input = forweb;
+                forinput = forinput + input[i];
+            input = forinput;
             RunInput.Text = input;
         }
         private void EraseAll(object sender, RoutedEventArgs e)
