@@ -174,15 +174,11 @@ namespace cflculator
         }
         public static number operator ++(number a)
         {
-            number b;
-            b = a + constants.one;
-            return b;
+            return a + constants.one;
         }
         public static number operator --(number a)
         {
-            number b;
-            b = a - constants.one;
-            return b;
+            return a - constants.one;
         }
         /// <summary>
         /// Works only on the argument a; the instance it is called on is not read.
