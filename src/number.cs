@@ -409,12 +409,12 @@ namespace cflculator
                     if (g < constants.zero)
                     {
                         e = e - f;
-                        f = f.Max(f.del2(f), new number(false, new int[] { 1 },a.mes));
+                        f = f.Max(f.del2(f), constants.one);
                     }
                     else
                     {
                         e = e + f;
-                        f = f.Max(f.del2(f), new number(false, new int[] { 1 }, a.mes));
+                        f = f.Max(f.del2(f), constants.one);
                     }
                     g = a.abs(a) - e * b.abs(b);
                 }
@@ -466,12 +466,12 @@ namespace cflculator
                     if (g < constants.zero)
                     {
                         e = e - f;
-                        f = f.Max(f.del2(f), new number(false, new int[] { 1 }, a.mes));
+                        f = f.Max(f.del2(f), constants.one);
                     }
                     else
                     {
                         e = e + f;
-                        f = f.Max(f.del2(f), new number(false, new int[] { 1 }, a.mes));
+                        f = f.Max(f.del2(f), constants.one);
                     }
                     g = a.abs(a) - e * b.abs(b);
                 }
